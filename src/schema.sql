@@ -1,5 +1,7 @@
 -- Back end's database for MariaDB: the tables and the stored procedures that PersonsService calls
 -- (through the SQL Server stand-in in stubs/). Loaded by scripts/start.sh into an empty database.
+-- Parameters keep PersonsService's names; as MariaDB reads a bare name as the parameter, the
+-- procedures name every column through its table's alias.
 
 CREATE TABLE members (
     Acc_no VARCHAR(20) PRIMARY KEY,
@@ -20,12 +22,86 @@ CREATE TABLE members (
     Department VARCHAR(50)
 );
 
+-- LPass holds SHA2(password, 256).
+CREATE TABLE logins (
+    Lname VARCHAR(50) PRIMARY KEY,
+    LPass CHAR(64) NOT NULL,
+    CustNo VARCHAR(20) NOT NULL
+);
+
+-- A member's pending one-time code and the number it went to.
+CREATE TABLE member_otps (
+    CustNo VARCHAR(20) PRIMARY KEY,
+    OTP INT NOT NULL,
+    MobNo VARCHAR(20)
+);
+
 DELIMITER $$
+
+CREATE PROCEDURE new_member_otp(custno VARCHAR(20), mobno VARCHAR(20))
+BEGIN
+    REPLACE INTO member_otps (CustNo, OTP, MobNo) VALUES (custno, FLOOR(100000 + RAND() * 900000), mobno);
+END$$
+
+CREATE PROCEDURE And_verifyLogin(Lname VARCHAR(50), LPass VARCHAR(100), CustNo VARCHAR(20))
+BEGIN
+    DECLARE v_custno VARCHAR(20);
+    DECLARE v_mobno VARCHAR(20);
+    SELECT l.CustNo, m.phonenumber INTO v_custno, v_mobno
+    FROM logins l JOIN members m ON m.Acc_no = l.CustNo
+    WHERE l.Lname = Lname AND l.LPass = SHA2(LPass, 256);
+    IF v_custno IS NOT NULL THEN
+        CALL new_member_otp(v_custno, v_mobno);
+    END IF;
+    SELECT v_custno AS Custno, v_mobno AS MobNo FROM DUAL WHERE v_custno IS NOT NULL;
+END$$
+
+CREATE PROCEDURE And_verifyLoginOTP(Lname VARCHAR(50), LOTP BIGINT, CustNo VARCHAR(20))
+BEGIN
+    DECLARE v_custno VARCHAR(20);
+    SELECT o.CustNo INTO v_custno
+    FROM logins l JOIN member_otps o ON o.CustNo = l.CustNo
+    WHERE l.Lname = Lname AND o.OTP = LOTP;
+    DELETE FROM member_otps WHERE member_otps.CustNo = v_custno;
+    SELECT v_custno AS Custno FROM DUAL WHERE v_custno IS NOT NULL;
+END$$
+
+CREATE PROCEDURE And_verifyLoginsendmess(MobNo VARCHAR(50), CustNo VARCHAR(50))
+BEGIN
+    DECLARE v_found INT;
+    SELECT COUNT(*) INTO v_found FROM members m WHERE m.Acc_no = CustNo AND m.phonenumber = MobNo;
+    IF v_found > 0 THEN
+        CALL new_member_otp(CustNo, MobNo);
+    END IF;
+    SELECT CustNo AS Custno, MobNo FROM DUAL WHERE v_found > 0;
+END$$
+
+CREATE PROCEDURE And_verifyuserOTP(MobNo VARCHAR(50), LOTP BIGINT, CustNo VARCHAR(50))
+BEGIN
+    DECLARE v_used INT;
+    DELETE FROM member_otps WHERE member_otps.CustNo = CustNo AND member_otps.OTP = LOTP AND member_otps.MobNo = MobNo;
+    SET v_used = ROW_COUNT();
+    SELECT CustNo AS Custno FROM DUAL WHERE v_used > 0;
+END$$
+
+CREATE PROCEDURE And_getCustomerOTP(custno VARCHAR(50))
+BEGIN
+    SELECT o.CustNo, o.OTP, o.MobNo AS IMEIno FROM member_otps o WHERE o.CustNo = custno;
+END$$
+
+CREATE PROCEDURE And_ChangePass(Lname VARCHAR(50), LPass VARCHAR(100), NPass VARCHAR(100), CustNo VARCHAR(20))
+BEGIN
+    DECLARE v_changed INT;
+    UPDATE logins l SET l.LPass = SHA2(NPass, 256)
+    WHERE l.Lname = Lname AND l.CustNo = CustNo AND l.LPass = SHA2(LPass, 256);
+    SET v_changed = ROW_COUNT();
+    SELECT CustNo AS Custno FROM DUAL WHERE v_changed > 0;
+END$$
 
 CREATE PROCEDURE And_getCustomer1()
 BEGIN
-    SELECT Acc_no, membername, phonenumber, dob1, retdate, mailid, nominee, bankname, bankbname, bankaccno, bankifsc
-    FROM members ORDER BY Acc_no;
+    SELECT m.Acc_no, m.membername, m.phonenumber, m.dob1, m.retdate, m.mailid, m.nominee, m.bankname, m.bankbname, m.bankaccno, m.bankifsc
+    FROM members m ORDER BY m.Acc_no;
 END$$
 
 DELIMITER ;
