@@ -36,6 +36,28 @@ CREATE TABLE member_otps (
     MobNo VARCHAR(20)
 );
 
+-- Guarantor rows: member gaccno stands guarantor (stype G1 or G2) for loan accno of member CustNo.
+CREATE TABLE guarantors (
+    CustNo VARCHAR(20) NOT NULL,
+    gaccno VARCHAR(20) NOT NULL,
+    stype VARCHAR(2) NOT NULL,
+    acctype VARCHAR(10) NOT NULL,
+    accno VARCHAR(20) NOT NULL,
+    PRIMARY KEY (CustNo, stype, acctype, accno)
+);
+
+CREATE TABLE documents (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    title VARCHAR(200) NOT NULL,
+    link VARCHAR(500) NOT NULL
+);
+
+CREATE TABLE images (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    CustNo VARCHAR(20) NOT NULL,
+    url VARCHAR(500) NOT NULL
+);
+
 DELIMITER $$
 
 CREATE PROCEDURE new_member_otp(custno VARCHAR(20), mobno VARCHAR(20))
@@ -102,6 +124,37 @@ CREATE PROCEDURE And_getCustomer1()
 BEGIN
     SELECT m.Acc_no, m.membername, m.phonenumber, m.dob1, m.retdate, m.mailid, m.nominee, m.bankname, m.bankbname, m.bankaccno, m.bankifsc
     FROM members m ORDER BY m.Acc_no;
+END$$
+
+CREATE PROCEDURE And_getCustomer(custno VARCHAR(50))
+BEGIN
+    SELECT m.Acc_no, m.membername, m.phonenumber, m.dob1, m.retdate, m.mailid, m.nominee, m.bankname, m.bankbname, m.bankaccno, m.bankifsc,
+           m.CAdd, m.BasicSalary, m.TicketNo, m.designation, m.Department
+    FROM members m WHERE m.Acc_no = custno;
+END$$
+
+CREATE PROCEDURE And_getCustomersurity(custno VARCHAR(50))
+BEGIN
+    SELECT g.CustNo, g.gaccno, m.membername AS sname, m.retdate, g.stype, g.acctype, g.accno
+    FROM guarantors g JOIN members m ON m.Acc_no = g.gaccno
+    WHERE g.CustNo = custno ORDER BY g.accno, g.stype;
+END$$
+
+CREATE PROCEDURE And_getCustomerNominee(custno VARCHAR(50))
+BEGIN
+    SELECT g.CustNo, g.gaccno, m.membername AS sname, m.retdate, g.stype, g.acctype, g.accno
+    FROM guarantors g JOIN members m ON m.Acc_no = g.CustNo
+    WHERE g.gaccno = custno ORDER BY g.CustNo, g.accno;
+END$$
+
+CREATE PROCEDURE And_getdocumentlist()
+BEGIN
+    SELECT d.title, d.link FROM documents d ORDER BY d.id;
+END$$
+
+CREATE PROCEDURE And_getimagelist(custno VARCHAR(50))
+BEGIN
+    SELECT i.id, i.url FROM images i WHERE i.CustNo = custno ORDER BY i.id;
 END$$
 
 DELIMITER ;
