@@ -58,6 +58,62 @@ CREATE TABLE images (
     url VARCHAR(500) NOT NULL
 );
 
+-- kind: deposit, RD, FD or loan; date1 opens the account, date2 is its maturity or closing date;
+-- AccPeriod counts in AccPScale (M months, D days, Y years).
+CREATE TABLE accounts (
+    AccType VARCHAR(10) NOT NULL,
+    Accno VARCHAR(20) NOT NULL,
+    CustNo VARCHAR(20) NOT NULL,
+    kind VARCHAR(10) NOT NULL,
+    date1 DATE,
+    amt DECIMAL(14,2) NOT NULL DEFAULT 0,
+    intrate DECIMAL(6,2) NOT NULL DEFAULT 0,
+    AccPeriod INT,
+    AccPScale VARCHAR(2),
+    date2 DATE,
+    MaturityAmt DECIMAL(14,2),
+    live TINYINT NOT NULL DEFAULT 1,
+    PRIMARY KEY (AccType, Accno)
+);
+
+CREATE TABLE transactions (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    AccType VARCHAR(10) NOT NULL,
+    Accno VARCHAR(20) NOT NULL,
+    Date1 DATE NOT NULL,
+    Cr1 DECIMAL(14,2) NOT NULL DEFAULT 0,
+    Dr1 DECIMAL(14,2) NOT NULL DEFAULT 0,
+    `Int1` DECIMAL(14,2) NOT NULL DEFAULT 0,
+    LInt1 DECIMAL(14,2) NOT NULL DEFAULT 0,
+    Ocr1 DECIMAL(14,2) NOT NULL DEFAULT 0,
+    Part VARCHAR(200)
+);
+
+-- Each account's transactions in date order, numbered, with the balance running from the first.
+CREATE VIEW account_transactions AS
+SELECT ROW_NUMBER() OVER (PARTITION BY t.AccType, t.Accno ORDER BY t.Date1, t.id) AS Srno, a.CustNo AS Custno, t.Accno AS AccNo, t.Date1, t.Cr1, t.Dr1,
+       SUM(t.Cr1 - t.Dr1) OVER (PARTITION BY t.AccType, t.Accno ORDER BY t.Date1, t.id ROWS UNBOUNDED PRECEDING) AS Bal1,
+       t.`Int1`, t.LInt1, t.Ocr1, t.Part, t.AccType
+FROM transactions t JOIN accounts a ON a.AccType = t.AccType AND a.Accno = t.Accno;
+
+-- A member's ledger, one row per month (date1, its first day), by head.
+CREATE TABLE ledger (
+    CustNo VARCHAR(20) NOT NULL,
+    date1 DATE NOT NULL,
+    vargani DECIMAL(14,2) NOT NULL DEFAULT 0,
+    share DECIMAL(14,2) NOT NULL DEFAULT 0,
+    slp DECIMAL(14,2) NOT NULL DEFAULT 0,
+    sli DECIMAL(14,2) NOT NULL DEFAULT 0,
+    ilp DECIMAL(14,2) NOT NULL DEFAULT 0,
+    ili DECIMAL(14,2) NOT NULL DEFAULT 0,
+    elp DECIMAL(14,2) NOT NULL DEFAULT 0,
+    eli DECIMAL(14,2) NOT NULL DEFAULT 0,
+    rd DECIMAL(14,2) NOT NULL DEFAULT 0,
+    rdd DECIMAL(14,2) NOT NULL DEFAULT 0,
+    skm DECIMAL(14,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (CustNo, date1)
+);
+
 DELIMITER $$
 
 CREATE PROCEDURE new_member_otp(custno VARCHAR(20), mobno VARCHAR(20))
@@ -155,6 +211,67 @@ END$$
 CREATE PROCEDURE And_getimagelist(custno VARCHAR(50))
 BEGIN
     SELECT i.id, i.url FROM images i WHERE i.CustNo = custno ORDER BY i.id;
+END$$
+
+CREATE PROCEDURE And_getCustomerAcc(custno VARCHAR(50))
+BEGIN
+    SELECT a.Accno, a.AccType FROM accounts a WHERE a.CustNo = custno ORDER BY a.AccType, a.Accno;
+END$$
+
+CREATE PROCEDURE And_getliveacclist(custno VARCHAR(50))
+BEGIN
+    SELECT a.Accno FROM accounts a WHERE a.CustNo = custno AND a.live = 1 ORDER BY a.AccType, a.Accno;
+END$$
+
+CREATE PROCEDURE And_getCustomerAccmdep(custno VARCHAR(50))
+BEGIN
+    SELECT a.Accno, a.AccType FROM accounts a WHERE a.CustNo = custno AND a.kind = 'deposit' ORDER BY a.AccType, a.Accno;
+END$$
+
+CREATE PROCEDURE accounts_of_kind(custno VARCHAR(50), kind VARCHAR(10))
+BEGIN
+    SELECT a.Accno, a.date1, a.amt, a.date2, a.AccType FROM accounts a WHERE a.CustNo = custno AND a.kind = kind ORDER BY a.AccType, a.Accno;
+END$$
+
+CREATE PROCEDURE And_getCustomerAccmrd(custno VARCHAR(50))
+BEGIN
+    CALL accounts_of_kind(custno, 'RD');
+END$$
+
+CREATE PROCEDURE And_getCustomerAccmfd(custno VARCHAR(50))
+BEGIN
+    CALL accounts_of_kind(custno, 'FD');
+END$$
+
+CREATE PROCEDURE And_getCustomerAccmloan(custno VARCHAR(50))
+BEGIN
+    CALL accounts_of_kind(custno, 'loan');
+END$$
+
+CREATE PROCEDURE And_getCustomerAccDetails(custno VARCHAR(50), accno VARCHAR(50), accType VARCHAR(50))
+BEGIN
+    SELECT a.Accno, a.date1, a.amt, a.intrate, a.AccPeriod, a.AccPScale, a.date2, a.MaturityAmt, a.AccType AS acctype
+    FROM accounts a WHERE a.CustNo = custno AND a.Accno = accno AND a.AccType = accType;
+END$$
+
+CREATE PROCEDURE And_getTran1(custno VARCHAR(50), accno VARCHAR(50), accType VARCHAR(50))
+BEGIN
+    SELECT v.Srno, v.Custno, v.AccNo, v.Date1, v.Cr1, v.Dr1, v.Bal1, v.`Int1`, v.LInt1, v.Ocr1, v.Part
+    FROM account_transactions v WHERE v.Custno = custno AND v.AccNo = accno AND v.AccType = accType ORDER BY v.Srno;
+END$$
+
+CREATE PROCEDURE And_getStatement(custno VARCHAR(50), accno VARCHAR(50), accType VARCHAR(50), fdate DATETIME, tdate DATETIME)
+BEGIN
+    SELECT v.Srno, v.Custno, v.AccNo, v.Date1, v.Cr1, v.Dr1, v.Bal1, v.`Int1`, v.LInt1, v.Ocr1, v.Part
+    FROM account_transactions v WHERE v.Custno = custno AND v.AccNo = accno AND v.AccType = accType
+    AND v.Date1 BETWEEN DATE(fdate) AND DATE(tdate) ORDER BY v.Srno;
+END$$
+
+CREATE PROCEDURE And_acctotalledger(acc_no VARCHAR(50))
+BEGIN
+    SELECT ROW_NUMBER() OVER (ORDER BY l.date1) AS srno, l.date1, l.vargani, l.share, l.slp, l.sli, l.ilp, l.ili, l.elp, l.eli, l.rd, l.rdd, l.skm,
+           l.vargani + l.share + l.slp + l.sli + l.ilp + l.ili + l.elp + l.eli + l.rd + l.rdd + l.skm AS total
+    FROM ledger l WHERE l.CustNo = acc_no ORDER BY l.date1;
 END$$
 
 DELIMITER ;
