@@ -114,6 +114,58 @@ CREATE TABLE ledger (
     PRIMARY KEY (CustNo, date1)
 );
 
+-- Online RD applications; status starts as Pending.
+CREATE TABLE rd_applications (
+    id INT AUTO_INCREMENT PRIMARY KEY,
+    custno VARCHAR(20) NOT NULL,
+    rd_amt DOUBLE NOT NULL,
+    deposite_period DOUBLE NOT NULL,
+    rd_interest DOUBLE NOT NULL,
+    amt_after_maturity DOUBLE NOT NULL,
+    first_install_date DATE,
+    status VARCHAR(20) NOT NULL DEFAULT 'Pending'
+);
+
+-- The account type of short-term loans and the most a member may borrow on one.
+CREATE TABLE stl_limit (
+    AccType VARCHAR(10) PRIMARY KEY,
+    maxLoanAmt DECIMAL(14,2) NOT NULL
+);
+INSERT INTO stl_limit VALUES ('STL', 50000);
+
+-- A member's short-term loan application (one at a time); status '0' until both guarantors consent, then '1'.
+CREATE TABLE stl_applications (
+    CustNo VARCHAR(20) PRIMARY KEY,
+    prelamt DOUBLE NOT NULL,
+    prelbal DOUBLE NOT NULL,
+    newlamt DOUBLE NOT NULL,
+    status VARCHAR(2) NOT NULL
+);
+
+-- A guarantor's (G1 or G2) pending consent code for a member's application, and the consent.
+CREATE TABLE stl_consents (
+    CustNo VARCHAR(20) NOT NULL,
+    stype VARCHAR(2) NOT NULL,
+    OTP INT,
+    Mob VARCHAR(20),
+    consented TINYINT NOT NULL DEFAULT 0,
+    PRIMARY KEY (CustNo, stype)
+);
+
+-- A member's live short-term loan (its transactions are its repayments, Cr1), pending application and limit.
+CREATE VIEW stl_details AS
+SELECT x.Custno, x.AccNo, x.PLoanAmt, x.PLoanBalance, x.ALoanAmt, x.PStatus,
+       IF(x.PLoanAmt - x.PLoanBalance >= x.PLoanAmt / 2, 'Y', 'N') AS L50P, x.maxLoanAmt
+FROM (
+    SELECT m.Acc_no AS Custno, COALESCE(a.Accno, '') AS AccNo, COALESCE(a.amt, 0) AS PLoanAmt,
+           COALESCE(a.amt - (SELECT COALESCE(SUM(t.Cr1), 0) FROM transactions t WHERE t.AccType = a.AccType AND t.Accno = a.Accno), 0) AS PLoanBalance,
+           COALESCE(s.newlamt, 0) AS ALoanAmt, COALESCE(s.status, '') AS PStatus, l.maxLoanAmt
+    FROM members m
+    JOIN stl_limit l
+    LEFT JOIN accounts a ON a.CustNo = m.Acc_no AND a.AccType = l.AccType AND a.live = 1
+    LEFT JOIN stl_applications s ON s.CustNo = m.Acc_no
+) x;
+
 DELIMITER $$
 
 CREATE PROCEDURE new_member_otp(custno VARCHAR(20), mobno VARCHAR(20))
@@ -272,6 +324,99 @@ BEGIN
     SELECT ROW_NUMBER() OVER (ORDER BY l.date1) AS srno, l.date1, l.vargani, l.share, l.slp, l.sli, l.ilp, l.ili, l.elp, l.eli, l.rd, l.rdd, l.skm,
            l.vargani + l.share + l.slp + l.sli + l.ilp + l.ili + l.elp + l.eli + l.rd + l.rdd + l.skm AS total
     FROM ledger l WHERE l.CustNo = acc_no ORDER BY l.date1;
+END$$
+
+-- EMI chart of a loan of P at R% a year over N months from date1. Row k: Inamt is the interest on the
+-- balance before it, Cr the principal repaid, Dr = Cr + Inamt. ltype 1: equal installments (EMI);
+-- any other: equal principal.
+CREATE PROCEDURE sp_int_EMIChart(date1 DATETIME, P DOUBLE, R DOUBLE, N DOUBLE, ltype INT)
+BEGIN
+    DECLARE v_rate DOUBLE;
+    DECLARE v_emi DOUBLE;
+    SET v_rate = R / 1200;
+    SET v_emi = IF(v_rate = 0, P / N, P * v_rate * POW(1 + v_rate, N) / (POW(1 + v_rate, N) - 1));
+    WITH RECURSIVE months (SrNo) AS (SELECT 1 UNION ALL SELECT SrNo + 1 FROM months WHERE SrNo < N),
+    balances AS (
+        SELECT SrNo,
+               IF(ltype = 1 AND v_rate <> 0, P * POW(1 + v_rate, SrNo - 1) - v_emi * (POW(1 + v_rate, SrNo - 1) - 1) / v_rate, P - (SrNo - 1) * P / N) AS before_row,
+               IF(ltype = 1 AND v_rate <> 0, P * POW(1 + v_rate, SrNo) - v_emi * (POW(1 + v_rate, SrNo) - 1) / v_rate, P - SrNo * P / N) AS after_row
+        FROM months)
+    SELECT b.SrNo, DATE_ADD(DATE(date1), INTERVAL b.SrNo MONTH) AS tDate1, b.before_row - b.after_row AS Cr,
+           b.before_row - b.after_row + b.before_row * v_rate AS Dr, b.after_row AS Balance, b.before_row * v_rate AS Inamt
+    FROM balances b ORDER BY b.SrNo;
+END$$
+
+CREATE PROCEDURE And_Save_Rd(custno VARCHAR(50), rd_amt DOUBLE, deposite_period DOUBLE, rd_interest DOUBLE, amt_after_maturity DOUBLE, first_install_date DATETIME)
+BEGIN
+    DECLARE v_saved INT;
+    INSERT INTO rd_applications (custno, rd_amt, deposite_period, rd_interest, amt_after_maturity, first_install_date)
+    SELECT m.Acc_no, rd_amt, deposite_period, rd_interest, amt_after_maturity, DATE(first_install_date) FROM members m WHERE m.Acc_no = custno;
+    SET v_saved = ROW_COUNT();
+    SELECT r.custno, r.rd_amt, r.deposite_period, r.rd_interest, r.amt_after_maturity, r.first_install_date
+    FROM rd_applications r WHERE v_saved > 0 AND r.id = LAST_INSERT_ID();
+END$$
+
+CREATE PROCEDURE And_getOnlineRDdetail(custno VARCHAR(50))
+BEGIN
+    SELECT r.first_install_date AS date1, r.status, r.rd_interest AS Rdint, r.amt_after_maturity AS Matramt, r.deposite_period AS Rdperiod, r.rd_amt AS amt
+    FROM rd_applications r WHERE r.custno = custno ORDER BY r.id;
+END$$
+
+CREATE PROCEDURE And_getStlDetails(custno VARCHAR(50))
+BEGIN
+    SELECT d.* FROM stl_details d WHERE d.Custno = custno LIMIT 1;
+END$$
+
+CREATE PROCEDURE And_Savestl_loan_apply(custno VARCHAR(50), prelamt VARCHAR(50), prelbal VARCHAR(50), newlamt VARCHAR(50), status VARCHAR(50))
+BEGIN
+    DELETE FROM stl_consents WHERE stl_consents.CustNo = custno;
+    REPLACE INTO stl_applications (CustNo, prelamt, prelbal, newlamt, status)
+    SELECT m.Acc_no, prelamt, prelbal, newlamt, status FROM members m WHERE m.Acc_no = custno;
+    CALL And_getStlDetails(custno);
+END$$
+
+CREATE PROCEDURE stl_send_otp(custno VARCHAR(50), stype VARCHAR(2))
+BEGIN
+    DECLARE v_gaccno VARCHAR(20);
+    DECLARE v_mob VARCHAR(20);
+    SELECT g.gaccno, m.phonenumber INTO v_gaccno, v_mob
+    FROM stl_applications s JOIN guarantors g ON g.CustNo = s.CustNo AND g.stype = stype JOIN members m ON m.Acc_no = g.gaccno
+    WHERE s.CustNo = custno ORDER BY g.accno LIMIT 1;
+    IF v_gaccno IS NOT NULL THEN
+        REPLACE INTO stl_consents (CustNo, stype, OTP, Mob) VALUES (custno, stype, FLOOR(100000 + RAND() * 900000), v_mob);
+    END IF;
+    SELECT custno AS CustNo, v_mob AS Mob FROM DUAL WHERE v_gaccno IS NOT NULL;
+END$$
+
+CREATE PROCEDURE stl_verify_otp(LOTP BIGINT, custno VARCHAR(50), stype VARCHAR(2))
+BEGIN
+    DECLARE v_used INT;
+    UPDATE stl_consents c SET c.consented = 1, c.OTP = NULL WHERE c.CustNo = custno AND c.stype = stype AND c.OTP = LOTP;
+    SET v_used = ROW_COUNT();
+    UPDATE stl_applications s SET s.status = '1'
+    WHERE s.CustNo = custno AND (SELECT COUNT(*) FROM stl_consents c WHERE c.CustNo = custno AND c.consented = 1) = 2;
+    SELECT s.CustNo AS Custno, '1' AS Status, s.newlamt AS stlamt, s.status AS astatus, CONCAT(stype, ' consent recorded') AS r1
+    FROM stl_applications s WHERE s.CustNo = custno AND v_used > 0;
+END$$
+
+CREATE PROCEDURE And_sendG1otp(CustNo VARCHAR(50))
+BEGIN
+    CALL stl_send_otp(CustNo, 'G1');
+END$$
+
+CREATE PROCEDURE And_verifyG1otp(LOTP BIGINT, CustNo VARCHAR(50))
+BEGIN
+    CALL stl_verify_otp(LOTP, CustNo, 'G1');
+END$$
+
+CREATE PROCEDURE And_sendG2otp(CustNo VARCHAR(50))
+BEGIN
+    CALL stl_send_otp(CustNo, 'G2');
+END$$
+
+CREATE PROCEDURE And_verifyG2otp(LOTP BIGINT, CustNo VARCHAR(50))
+BEGIN
+    CALL stl_verify_otp(LOTP, CustNo, 'G2');
 END$$
 
 DELIMITER ;
