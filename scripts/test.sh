@@ -6,8 +6,9 @@ cd "$(dirname "$0")/.."
 LOG=${TMPDIR:-/tmp}/b40-start.log
 setsid bash scripts/start.sh > "$LOG" 2>&1 &
 START=$!
-for i in $(seq 1 120); do
+for i in $(seq 1 300); do
     curl -s -o /dev/null http://localhost:8080/PersonsService/GetDocumentList && break
+    kill -0 "$START" 2>/dev/null || break
     sleep 1
 done
 dotnet test tests/Backend.Tests.csproj
