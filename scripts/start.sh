@@ -6,7 +6,6 @@ cd "$(dirname "$0")/.."
 DATA=${B40_DATA:-/tmp/b40-mariadb}
 DB_PORT=${B40_DB_PORT:-3307}
 TDS_PORT=${B40_TDS_PORT:-14330}
-export MONO_IOMAP=all
 
 dotnet build -v q -nologo src/PersonsService.csproj
 dotnet build -v q -nologo stubs/TdsStandIn/TdsStandIn.csproj
