@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 DATA=${B40_DATA:-/tmp/b40-mariadb}
 DB_PORT=${B40_DB_PORT:-3307}
-TDS_PORT=${B40_TDS_PORT:-14330}
+TDS_PORT=14330  # as in B40ConnectionString, src/App.config
 
 dotnet build -v q -nologo src/PersonsService.csproj
 dotnet build -v q -nologo stubs/TdsStandIn/TdsStandIn.csproj
