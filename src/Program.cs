@@ -15,10 +15,11 @@ namespace PersonsService
     {
         public static void Main(string[] args)
         {
-            WebServiceHost host = new WebServiceHost(typeof(PersonsService), new Uri(ConfigurationManager.AppSettings["BaseAddress"]));
+            string baseAddress = ConfigurationManager.AppSettings["BaseAddress"];
+            WebServiceHost host = new WebServiceHost(typeof(PersonsService), new Uri(baseAddress));
             host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.PerCall;
             host.Open();
-            Console.WriteLine("PersonsService listening on " + ConfigurationManager.AppSettings["BaseAddress"]);
+            Console.WriteLine("PersonsService listening on " + baseAddress);
             Thread.Sleep(Timeout.Infinite);
         }
     }

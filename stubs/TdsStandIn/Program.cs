@@ -1,7 +1,7 @@
 // Stand-in for SQL Server, for running Back end where SQL Server can't be had: a small TDS
 // listener that answers just what Mono's System.Data.SqlClient sends (PRELOGIN, LOGIN7, RPC)
 // and hands each stored-procedure call on to MariaDB as CALL name(?, ...), answering its result
-// sets. It holds none of the project's logic: the procedures in db/schema.sql do the work.
+// sets. It holds none of the project's logic: the procedures in src/schema.sql do the work.
 // Usage: TdsStandIn PORT "MariaDB connection string"
 using System;
 using System.Collections.Generic;
